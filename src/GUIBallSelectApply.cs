@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GUIBallSelectApply : GUIMenuSet {
+
+	public override void Initialize () {
+    }
+}

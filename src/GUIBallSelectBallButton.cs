@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GUIBallSelectBallButton : GUIElement {
+
+    public Renderer Renderer;
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GUIMainExit : GUIMenuSet
+{
+    public override void Initialize()
+    {
+        Application.Quit();
+    }
+}
