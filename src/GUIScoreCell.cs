@@ -53,7 +53,8 @@ public class GUIScoreCell : GUIElement {
 		// A frame can never count for more than 30, which is three strikes in the last frame.
 		_totalScore = Mathf.Min(_totalScore,30);
 
-		if( value == 10 ) {	
+		// Ten is a strike only on a full rack: the first roll, or in the last frame after a strike or a spare.
+		if( value == 10 && (shot == 0 || _score[shot - 1] == 10 || (shot == 2 && _score[0] < 10 && _score[0] + _score[1] == 10)) ) {	
 			_strike = true;
 			ShotText[shot].text = "X";
 			ScoreText.text = ConvertIntToString(_totalScore);		

@@ -39,8 +39,8 @@ public class GUIScoreSheet : GUIElement {
 	}
 
 	/// <summary>
-	/// For a strike, this adds whole frame totals until a frame that isn't a strike, up to three
-	/// strikes. A spare adds the next frame's first roll.
+	/// For a strike, this adds the strike and the next two rolls; strikes counts those three rolls.
+	/// A spare adds the next frame's first roll.
 	/// </summary>
 	private int GetRoundScore( int round ) {
 		int score = 0;
@@ -58,9 +58,7 @@ public class GUIScoreSheet : GUIElement {
 							break;
 						}
 						
-						if( _cells[i].Score[j] == 10 ) {
-							strikes++;
-						} 
+						strikes++;
 						score += _cells[i].Score[j]; 
 					}
 				}
@@ -69,7 +67,8 @@ public class GUIScoreSheet : GUIElement {
 						break;
 					} 
 				
-					score += _cells[i].TotalScore;
+					// A frame that is not a strike gives both rolls, or only its first when one is owed.
+					score += strikes == 2 ? _cells[i].Score[0] : _cells[i].TotalScore;
 					
 					if( _cells[i].Strike ) {
 						strikes ++; 

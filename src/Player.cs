@@ -387,7 +387,7 @@ public class Player : ShadowBehaviour {
 				break;
 			case 11:
 
-				FrameCompleted = FrameCompleted || _roll >= 1;
+				FrameCompleted = true;
 
 				break;
 			default:
