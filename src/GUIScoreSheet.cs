@@ -129,6 +129,7 @@ public class GUIScoreSheet : GUIElement {
 	}
 
 	public void Reset() {
+		_score = 0;
 		_totalScore.text = string.Empty; 
 
 		foreach( GUIScoreCell cell in _cells ) {

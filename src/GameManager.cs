@@ -61,6 +61,7 @@ public class GameManager : MonoSingleton<GameManager>
             // becomes "Player123".
             _playerName = new string(_playerName.Where(char.IsLetterOrDigit).ToArray());
             _playerName = _playerName.Substring(0, Mathf.Min(9, _playerName.Length));
+            PlayerPrefs.SetString("playerName", _playerName);
         }
     }
     public Player[] Players { get; private set; }
