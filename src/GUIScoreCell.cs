@@ -69,7 +69,7 @@ public class GUIScoreCell : GUIElement {
 				ShotText[shot].text = value == 0 ? "-" : ConvertIntToString(value);
 			}
 		}
-		else if( _totalScore == 10 ) {
+		else if( _totalScore == 10 && _score[0] < 10 ) {
 			ShotText[shot].text = "/";
 			_spare = true;
 		} 
