@@ -60,4 +60,16 @@ public class MultiplayerTests
         Assert.Equal(-45f, Play.Find("Winner").transform.position.y);
         Assert.Equal(40, PlayerPrefs.GetInt("bestScore", 0));
     }
+
+    [Fact]
+    public void ClearedSheetsDoNotWinTheNextGame()
+    {
+        Play.Start();
+        GUIManager gui = GUIManager.Instance;
+        gui.ShowScore(true);
+        gui.SetScore(2, 0, 0, 10);
+        gui.ResetScore();
+        gui.GetWinner(out int index, out int best);
+        Assert.Equal(0, best);
+    }
 }

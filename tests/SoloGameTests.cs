@@ -42,8 +42,16 @@ public class SoloGameTests
         Play.Throw("1 2 3");
         Assert.False(Play.Visible("PinIcon1"));
         Assert.True(Play.Visible("PinIcon4"));
-        Play.Throws("4 5 6 7 8 9 10", "1 2 3", "4 5 6 7");
-        for (int frame = 4; frame <= 10; frame++)
+        Play.Launch();
+        Play.Run("roll 4 5 6 7 8 9 10", "wait 1");
+        Assert.True(Play.Visible("Spare"));
+        Play.Run("wait 3", "escape", "wait 0.5");
+        Play.Throws("1 2 3", "4 5 6 7", "1");
+        Play.Launch();
+        Play.Run("roll gutter", "wait 3");
+        Assert.True(Play.Visible("Gutter"));
+        Play.Run("wait 1", "escape", "wait 0.5");
+        for (int frame = 5; frame <= 10; frame++)
         {
             Play.Throws("1", string.Empty);
         }
