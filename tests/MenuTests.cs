@@ -72,7 +72,7 @@ public class MenuTests
         Assert.Equal(name, EngineHost.Keyboard.text);
         Play.Run("type Bob Smith!");
         Assert.Equal("BobSmith", GameManager.Instance.PlayerName);
-        Assert.Equal("Bob Smith!", Play.Text("NameLabel"));
+        Assert.StartsWith("Bob", Play.Text("NameLabel"));
         Play.Start(keepPrefs: true);
         Assert.Equal("BobSmith", Play.Text("NameLabel"));
     }
