@@ -4,11 +4,6 @@ using Xunit;
 
 public class MultiplayerTests
 {
-    private static string Camera()
-    {
-        return Play.Run("show").Split('\n')[1];
-    }
-
     [Fact]
     public void TwoPlayersTakeTurnsOnTheirLanesAndTheWinnerIsStamped()
     {
@@ -18,13 +13,13 @@ public class MultiplayerTests
         Assert.Equal(new[] { "Player 1", "Player 2", string.Empty }, new[] { "S1Name", "S2Name", "S3Name" }.Select(Play.Text));
         for (int frame = 1; frame <= 10; frame++)
         {
-            Assert.Equal("camera: Lane0Camera", Camera());
+            Assert.Equal("camera: Lane0Camera", Play.Camera());
             Assert.True(Play.Find("Lane0Pins").transform.GetChild(0).gameObject.activeInHierarchy);
             Play.Throws("1 2 3", "4");
-            Assert.Equal("camera: Lane1Camera", Camera());
+            Assert.Equal("camera: Lane1Camera", Play.Camera());
             Play.Throw(Play.AllPins);
         }
-        Assert.Equal("camera: Lane1Camera", Camera());
+        Assert.Equal("camera: Lane1Camera", Play.Camera());
         Play.Throws(Play.AllPins, Play.AllPins);
         Assert.Equal(new[] { "40", "300" }, new[] { "S1Total", "S2Total" }.Select(Play.Text));
         Assert.True(Play.Visible("Winner"));
@@ -49,7 +44,7 @@ public class MultiplayerTests
         for (int frame = 1; frame <= 10; frame++)
         {
             Play.Throws("1 2 3", "4");
-            Assert.Equal("camera: Lane" + computer.LaneIndex + "Camera", Camera());
+            Assert.Equal("camera: Lane" + computer.LaneIndex + "Camera", Play.Camera());
             Assert.False(Play.Visible("LaunchButton"));
             Play.Run("wait 0.5");
             Assert.True(GameManager.Instance.ActiveBall.Launched);

@@ -49,6 +49,14 @@ public static class Play
         return EngineHost.Objects.Any(g => g.name == name && g.activeInHierarchy);
     }
 
+    /// <summary>
+    /// The show command's line that names the camera on.
+    /// </summary>
+    public static string Camera()
+    {
+        return Run("show").Split('\n')[1];
+    }
+
     public static string Text(string name)
     {
         return Find(name).GetComponent<TextMesh>().text;

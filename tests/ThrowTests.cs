@@ -4,11 +4,6 @@ using Xunit;
 
 public class ThrowTests
 {
-    private static string Camera()
-    {
-        return Play.Run("show").Split('\n')[1];
-    }
-
     private static AudioSource[] Playing(string clip)
     {
         return EngineHost.Objects.Where(g => g.name.StartsWith("AUDIO SOURCE") && g.activeInHierarchy)
@@ -19,13 +14,13 @@ public class ThrowTests
     public void ThrowSwitchesCamerasSectionsAndSounds()
     {
         Play.Start();
-        Assert.Equal("camera: MenuCamera", Camera());
+        Assert.Equal("camera: MenuCamera", Play.Camera());
         Play.Run("tap Play");
         Assert.Single(Playing("Tick"));
         Play.Run("tap OnePlayer");
-        Assert.Equal("camera: BallSelectCamera", Camera());
+        Assert.Equal("camera: BallSelectCamera", Play.Camera());
         Play.Run("tap Ball1Button", "tap Confirm");
-        Assert.Equal("camera: Lane1Camera", Camera());
+        Assert.Equal("camera: Lane1Camera", Play.Camera());
         Transform camera = Play.Find("Lane1Camera").transform;
         float height = camera.position.y;
         Play.Launch();
@@ -37,13 +32,13 @@ public class ThrowTests
         Assert.False(Play.Visible("Section1"));
         Assert.True(Play.Visible("Section2"));
         Play.Run("roll 1 2");
-        Assert.StartsWith("camera: Lane1ActionCamera", Camera());
+        Assert.StartsWith("camera: Lane1ActionCamera", Play.Camera());
         Assert.True(Enumerable.Range(1, 4).All(i => Play.Visible("Section" + i)));
         AudioSource[] hits = Playing("PinHit");
         Assert.Equal(2, hits.Length);
         Assert.Equal(Mathf.Min(9f / ball.rigidbody.velocity.magnitude, 1f), hits[0].volume, 3);
         Play.Run("wait 4", "escape", "wait 0.5");
-        Assert.Equal("camera: Lane1Camera", Camera());
+        Assert.Equal("camera: Lane1Camera", Play.Camera());
         Assert.False(ball.audio.isPlaying);
 
         Play.Run("tap Pause", "tap PauseSound", "tap Resume", "wait 1");
