@@ -122,6 +122,7 @@ public class GUIManager : MonoSingleton<GUIManager> {
 		
 		GUITitleManager.Instance.Reset();
 		GUIPlayerControls.Instance.Reset();
+		TapToSpin.GetComponent<GUIButton>().Reset();
 
 	}
 

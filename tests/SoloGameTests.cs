@@ -39,6 +39,7 @@ public class SoloGameTests
         Play.Run("wait 3");
         Assert.True(Play.Visible("PinIcon1") == false && Play.Visible("S1"));
         Play.Run("escape", "wait 0.5");
+        Assert.False(Play.Visible("SpinCircle"));
         Play.Throw("1 2 3");
         Assert.False(Play.Visible("PinIcon1"));
         Assert.True(Play.Visible("PinIcon4"));
