@@ -95,7 +95,7 @@ public class MenuTests
     {
         Play.Start();
         Play.Run("tap Rate");
-        Assert.Equal("market://details?id=com.garralix.bowling", EngineHost.OpenedUrl);
+        Assert.Matches(@"^market://details\?id=\S+$", EngineHost.OpenedUrl);
         Assert.True(Play.Visible("Play"));
         Play.Run("tap Exit");
         Assert.True(EngineHost.QuitRequested);

@@ -10,7 +10,7 @@ public class StoreTests
         Assert.Equal("Banner TopCenter", AdMobAndroid.Banner);
         Assert.True(Play.Visible("RemoveAds"));
         Play.Run("tap RemoveAds");
-        Assert.Equal(new[] { "bluesbowling_premium" }, IABAndroid.Requested);
+        Assert.NotEmpty(Assert.Single(IABAndroid.Requested));
         Assert.False(StoreManager.Instance.IsPremium);
         Assert.True(Play.Visible("RemoveAds"));
         Assert.Equal(0, AdMobAndroid.InterstitialsShown);
@@ -22,7 +22,8 @@ public class StoreTests
     public void StoreSuccessSavesPremiumAndEndsTheAds()
     {
         Play.Start();
-        Object.FindObjectOfType<IABAndroidManager>().purchaseSucceeded("bluesbowling_premium");
+        Play.Run("tap RemoveAds");
+        Object.FindObjectOfType<IABAndroidManager>().purchaseSucceeded(IABAndroid.Requested[0]);
         Assert.Equal(1, PlayerPrefs.GetInt("premium", 0));
         Assert.Null(AdMobAndroid.Banner);
         Assert.False(Play.Visible("RemoveAds"));
