@@ -17,6 +17,7 @@ public class AudioManager : MonoSingleton<AudioManager> {
 	private bool _sounds;
 	private bool _music;
 	private int _index;
+	private int[] _plays = new int[InitialCount];
 
 	public bool SoundsOn {
 		get {
@@ -125,9 +126,15 @@ public class AudioManager : MonoSingleton<AudioManager> {
 
 	public IEnumerator Disable(AudioSource source, float time) {
 		
+		// A source handed out again meanwhile is left on for its newer sound.
+		int index = System.Array.IndexOf(_audioGameObjects, source);
+		int play = ++_plays[index];
+
 		yield return new WaitForSeconds(time);
 		
-		source.gameObject.SetActive(false);
+		if(_plays[index] == play) {
+			source.gameObject.SetActive(false);
+		}
 		
 	}
 
