@@ -7,7 +7,7 @@ public class CameraController : ShadowBehaviour
     private Transform _ball;
     private bool _idle;
     private Vector3 _distance;
-    private Vector3 _startPosion;
+    private Vector3 _startPosition;
     private bool _activated;
 
     public float Damping = 10;
@@ -38,7 +38,7 @@ public class CameraController : ShadowBehaviour
         }
 
         _idle = true;
-        _startPosion = position;
+        _startPosition = position;
         _activated = true;
     }
 
@@ -50,7 +50,7 @@ public class CameraController : ShadowBehaviour
 	public void Reset()
 	{
 	    _idle = true;
-        position = _startPosion;
+        position = _startPosition;
 	}
 
     public void Launch()

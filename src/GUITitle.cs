@@ -44,7 +44,7 @@ public class GUITitle : GUIElement
 	/// <summary>
 	/// Runs only once per object. The sounds are set up only if sound was on at that moment.
 	/// </summary>
-	private void Prepape() {
+	private void Prepare() {
 		Debug.Log("Prepare");
 		if( _title != null ) { 
 			_titleAnimation = _title.animation;
@@ -81,7 +81,7 @@ public class GUITitle : GUIElement
 		// The _asigned check keeps later enables from replacing the clips and audio settings a
 		// second time.
 		if( !_asigned ) {
-			Prepape();
+			Prepare();
 		}
 
 		StartCoroutine(WaitAndShow());

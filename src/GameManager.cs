@@ -454,7 +454,7 @@ public class GameManager : MonoSingleton<GameManager>
         else if (_activePlayer.OneMoreRoll)
         {
             Debug.Log("ONE MORE ROLL");
-            _activePlayer.NexRoll();
+            _activePlayer.NextRoll();
             _prepareLane = true;
         }
         _wasGutter = false;

@@ -259,7 +259,7 @@ public class Player : ShadowBehaviour {
 		_mainLane.Reset(true);
 	}
 
-	public void NexRoll() {
+	public void NextRoll() {
 		// _activePins is not refilled, so the next roll scores only against the pins still
 		// standing.
 		_roll ++;
