@@ -146,8 +146,7 @@ public class AudioManager : MonoSingleton<AudioManager> {
 		while(true) {
 			_audio.clip = _tracks[_trackIndex];
 			_audio.Play();
-			float time = _audio.clip.length;
-			yield return new WaitForSeconds(time);
+			yield return new WaitForSeconds(_audio.clip.length);
 			
 			_trackIndex ++;
 			

@@ -41,8 +41,7 @@ public class GUIBallSelect : MonoSingleton<GUIBallSelect>
         // A ball not in Balls leaves the selection unchanged.
         for (int i = 0; i < Balls.Length; i++)
         {
-            var b = Balls[i];
-            if (b == ball)
+            if (Balls[i] == ball)
             {
                 SelectMaterial(i);
                 Debug.Log("SELECT " + i);

@@ -10,7 +10,6 @@ public class GUIElement: ShadowBehaviour {
     {
         var sb = new StringBuilder();
         sb.ConcatFormat("{0}", value);
-        string str = sb.ToString();
-        return str;
+        return sb.ToString();
     }
 }

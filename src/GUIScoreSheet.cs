@@ -116,8 +116,7 @@ public class GUIScoreSheet : GUIElement {
 		// Every frame total up to the current round is worked out again, because later rolls
 		// change the bonuses of earlier frames.
 		for( int i=0;i<=round;i++ ) {
-			int rScore = GetRoundScore(i);
-			_score += rScore;
+			_score += GetRoundScore(i);
 			_cells[i].SetTotal(_score);
 		}
 

@@ -85,8 +85,7 @@ public class Player : ShadowBehaviour {
 	public bool IsSpare {
 		get {
 			int frame = GetVirtualFrameIndex(_frame,_roll);
-			bool b = _framesScore[frame].Spare;
-			return b;
+			return _framesScore[frame].Spare;
 		}
 	}
 
